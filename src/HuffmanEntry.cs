@@ -1,0 +1,4 @@
+internal struct HuffmanEntry {
+    public int Length;
+    public int Value;
+}

@@ -1,0 +1,4 @@
+internal struct ObjectPair {
+    public object First;
+    public object Second;
+}

@@ -1,0 +1,4 @@
+internal class TransportLabels
+{
+    internal const string DirectTransportLabel = "(Direct) Transport";
+}
