@@ -35,8 +35,8 @@ internal class PlayStateCommand : PremiereCommandBase
 
     private void AddStates()
     {
-        this.AddState(TransportState.PlayState.On.ToString(), "When Premiere Pro is not playing, start the playback");
-        this.AddState(TransportState.PlayState.Off.ToString(), "When Premiere Pro is playing, stop the playback");
+        this.AddState(TransportState.PlayState.Playing.ToString(), "When Premiere Pro is not playing, start the playback");
+        this.AddState(TransportState.PlayState.Paused.ToString(), "When Premiere Pro is playing, stop the playback");
     }
 
 }
@@ -73,8 +73,8 @@ internal class RecordStateCommand : PremiereCommandBase
 
     private void AddStates()
     {
-        this.AddState(TransportState.RecordState.Off.ToString(), "When Premiere Pro is not recording, start the recording");
-        this.AddState(TransportState.RecordState.On.ToString(), "When Premiere Pro is recording, stop the recording");
+        this.AddState(TransportState.RecordState.Stopped.ToString(), "When Premiere Pro is not recording, start the recording");
+        this.AddState(TransportState.RecordState.Running.ToString(), "When Premiere Pro is recording, stop the recording");
     }
 }
 
@@ -114,8 +114,8 @@ internal class HiddenPlayStateCommand : PremiereCommandBase
 
     private void AddStates()
     {
-        this.AddState(TransportState.PlayState.On.ToString(), "Start playing the selected audio file");
-        this.AddState(TransportState.PlayState.Off.ToString(), "Stop playing the playing audio file");
+        this.AddState(TransportState.PlayState.Playing.ToString(), "Start playing the selected audio file");
+        this.AddState(TransportState.PlayState.Paused.ToString(), "Stop playing the playing audio file");
     }
 
 }
@@ -153,8 +153,8 @@ internal class StopStateCommand : PremiereCommandBase
 
     private void AddStates()
     {
-        this.AddState(TransportState.StopState.Off.ToString(), "Play the timeline from the current position in the timeline");
-        this.AddState(TransportState.StopState.On.ToString(), "Stop the playback");
+        this.AddState(TransportState.StopState.Stopped.ToString(), "Play the timeline from the current position in the timeline");
+        this.AddState(TransportState.StopState.Playing.ToString(), "Stop the playback");
     }
 
 }

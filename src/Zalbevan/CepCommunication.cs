@@ -170,7 +170,7 @@ namespace Zalbevan
             /// <summary>
             /// Gets a value that indicates whether the CEP extension is currently connected and communicating with the plugin over this WebSocket.
             /// </summary>
-            public Boolean IsConnected => this.ConnectionState == WebSocketState.Open;
+            public Boolean IsConnected => this.State == WebSocketState.Open;
 
             // =================================================================================================================
             // PUBLIC EVENTS
@@ -214,7 +214,7 @@ namespace Zalbevan
             /// </summary>
             public void CloseSession()
             {
-                base.Close();
+                this.Context.WebSocket.Close();
             }
 
             // =================================================================================================================

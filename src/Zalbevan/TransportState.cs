@@ -80,7 +80,7 @@ namespace Zalbevan
 
 			String[] temp = input.Split('|', StringSplitOptions.RemoveEmptyEntries);
 
-			if (temp.Length < 7)
+			if (temp.Length < 11)
 			{
 				throw new System.FormatException("Input does not contain enough elements.");
 			}

@@ -131,14 +131,14 @@ public abstract partial class WheelToolTripleColorWheel : WheelTool
 		{
 			if (Math.Abs(deviceTouchEvent.DeltaX) > 0)
 			{
-				// Integer division truncates toward zero: DeltaX 8 gives 3, -8 gives -1, 2 gives
+				// Integer division truncates toward zero: DeltaX 8 gives 3, -8 gives -3, 2 gives
 				// 1.
-				base.ExecuteAction(_adjustActionName, _adjustmentParameterX, deviceTouchEvent.DeltaX / 4 + 1);
+				base.ExecuteAction(_adjustActionName, _adjustmentParameterX, deviceTouchEvent.DeltaX / 4 + Math.Sign(deviceTouchEvent.DeltaX));
 			}
 			if (Math.Abs(deviceTouchEvent.DeltaY) > 0)
 			{
-				// Y is inverted: DeltaY 8 gives -3, -8 gives 1.
-				base.ExecuteAction(_adjustActionName, _adjustmentParameterY, -deviceTouchEvent.DeltaY / 4 - 1);
+				// Y is inverted: DeltaY 8 gives -3, -8 gives 3.
+				base.ExecuteAction(_adjustActionName, _adjustmentParameterY, -deviceTouchEvent.DeltaY / 4 - Math.Sign(deviceTouchEvent.DeltaY));
 			}
 		}
 	}

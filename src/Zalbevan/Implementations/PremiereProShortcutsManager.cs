@@ -126,12 +126,12 @@ namespace Zalbevan.Implementations
                     var backupFile = $"keyboardShortcutsProfiles/{profileDir}.kys";
                     Tracer.Warning($"Custom Shortcut file doesn't exists. Fallback on default shortcuts: '{backupFile}'");
 
-                    var xml = AssemblyExtensions.ReadTextFile(Assembly.GetExecutingAssembly(), backupFile);
+                    var xml = Zalbevan.AssemblyExtensions.ReadTextFile(Assembly.GetExecutingAssembly(), backupFile);
 
                     document.LoadXml(xml);
                 }
 
-                var nodes = document.SelectNodes("/KeyboardShortcutsX/_options/_entries");
+                var nodes = document.SelectNodes("/KeyboardShortcutsX/_options/_entries/*");
                 if (nodes != null)
                 {
                     foreach (XmlNode node in nodes)
@@ -233,8 +233,8 @@ namespace Zalbevan.Implementations
                 }
             }
 
-            // key is 32 bits wide, so mask it and determine Zalbevan function for the Keycode.
-            var keyCode = node.GetChildUInt32("_str") & 0x45;
+            // the item's _key is 32 bits wide with the key code in its low byte, so mask it and determine Zalbevan function for the Keycode.
+            var keyCode = node.GetChildUInt32("_key") & 0xFF;
 
             AddModifier("_ctrl", ModifierKey.Control);
 

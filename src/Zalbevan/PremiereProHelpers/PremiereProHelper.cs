@@ -91,14 +91,15 @@ public static class PremiereProHelper
 					continue;
 				}
 				// The captured appData path is resolved relative to the folder of the file being
-				// read.
-				string text = Path.Combine(fileInfo.DirectoryName, match.Groups[1].Value, "Preferences version*");
-				Tracer.Trace("ERROR: Profile preferences folder does not exist: " + text + "\\");
-				if (File.Exists(text))
+				// read, and searched for "Preferences version*" as the fallback branch does.
+				DirectoryInfo text = new DirectoryInfo(Path.Combine(fileInfo.DirectoryName, match.Groups[1].Value));
+				Tracer.Trace("Searching profile preferences folder: " + text.FullName + "\\");
+				FileInfo[] found = text.Exists ? text.GetFiles("Preferences version*", SearchOption.AllDirectories) : new FileInfo[0];
+				if (found.Length > 0)
 				{
 					// Each accepted file overwrites the previous result, so the last one in the
-					// list wins.
-					SetPreferencesFilePath(text);
+					// list wins; within a folder the most recently written file wins.
+					SetPreferencesFilePath(Enumerable.Last(Enumerable.OrderBy(found, (FileInfo fi) => fi.LastWriteTime)).FullName);
 				}
 				else
 				{
@@ -116,7 +117,7 @@ public static class PremiereProHelper
 
 	private static string GetPremiereProDataDirectory()
 	{
-		return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Adobe", "Premier Pro");
+		return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Adobe", "Premiere Pro");
 	}
 
 	/// <summary>

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+
+using Xunit;
+using Zalbevan;
+using Zalbevan.Host;
+
+namespace PluginTests
+{
+    public class CommandTests
+    {
+        [Fact]
+        public void ResultCheckShowsWhetherTheEditorAnsweredSuccess()
+        {
+            using var session = new Session();
+            session.NextCommand(); // the panel's port
+            var command = ExampleHost.Find(session.Host.Commands, "SelectNextTrackCommand", c => c.Name);
+
+            command.Press(null);
+            Assert.Equal("ResultCheckCommand|SelectNextTrackCommand", session.NextCommand());
+            Assert.Equal("Succeeded", command.States[command.CurrentStateIndex].Name);
+
+            session.Editor.FailingCommands.Add("SelectNextTrackCommand");
+            command.Press(null);
+            Assert.Equal("Error", command.States[command.CurrentStateIndex].Name);
+        }
+
+        [Fact]
+        public void TransportButtonsSendTheirCommandAndFollowTheEditorsState()
+        {
+            using var session = new Session();
+            Assert.StartsWith("CepPort|", session.NextCommand());
+            var play = ExampleHost.Find(session.Host.Commands, "PlayStopCommand", c => c.Name);
+            var record = ExampleHost.Find(session.Host.Commands, "RecordCommand", c => c.Name);
+            var stop = ExampleHost.Find(session.Host.Commands, "PlayStopCommandPreviewCommand", c => c.Name);
+
+            play.Press(null);
+            Assert.Equal("PlayStopCommand|PlayStopCommand", session.NextCommand());
+
+            // Fields 4, 5 and 9 are stop, record and play; the states shown follow them.
+            session.Editor.SendEvent("TransportState|0|00:00:01:00|a|b|False|True|c|d|e|False|False");
+            Session.WaitFor(() => record.CurrentStateIndex == 1);
+            Assert.Equal(("Paused", "Running", "Playing"), (play.States[play.CurrentStateIndex].Name, record.States[record.CurrentStateIndex].Name, stop.States[stop.CurrentStateIndex].Name));
+        }
+
+        [Fact]
+        public void AMalformedEventIsDroppedAndTheLinkKeepsWorking()
+        {
+            using var session = new Session();
+            var record = ExampleHost.Find(session.Host.Commands, "RecordCommand", c => c.Name);
+
+            session.Editor.SendEvent("TransportState|1|2|3|4|5|True|7|8|9|10");
+            // Frames are read as they arrive, so the next one is sent apart from this one.
+            System.Threading.Thread.Sleep(300);
+            session.Editor.SendEvent("TransportState|0|00:00:01:00|a|b|False|True|c|d|e|False|False");
+            Session.WaitFor(() => record.CurrentStateIndex == 1);
+        }
+
+        [Fact]
+        public void ParseNeedsEveryFieldItReads()
+        {
+            Assert.Throws<FormatException>(() => TransportState.Parse("0|a|b|c|d|e|f|g|h|i"));
+            Assert.Throws<ArgumentException>(() => TransportState.Parse(""));
+            Assert.Equal(TransportState.SoloState.Enabled, TransportState.Parse("0|a|b|c|d|e|f|g|h|i|True").Solo);
+        }
+
+        [Fact]
+        public void WorkspacesFromTheEditorBecomeTheMarkerPickersItemsAndAreKept()
+        {
+            using var session = new Session();
+            var picker = session.Host.ActionEditors.Single();
+            Assert.Contains("Assembly", picker.ActionEditor.RequestListboxItems().Select(i => i.Name));
+
+            session.Editor.SendEvent("Workspaces|Editing|Color");
+            Session.WaitFor(() => picker.ActionEditor.RequestListboxItems().Count == 2);
+            Assert.Equal(new[] { "Editing", "Color" }, picker.ActionEditor.RequestListboxItems().Select(i => i.Name));
+            Assert.Contains("Color", File.ReadAllText(Path.Combine(session.Root, "data", "workspaces.json")));
+
+            session.NextCommand();
+            Assert.True(picker.Run(new ActionEditorActionParameters(new System.Collections.Generic.Dictionary<String, String> { ["Color"] = "Editing" })));
+            Assert.Equal("AddNewMarkerCommand|Editing", session.NextCommand());
+        }
+    }
+}
