@@ -75,7 +75,8 @@ namespace PluginTests
             session.Editor.SendEvent("Workspaces|Editing|Color");
             Session.WaitFor(() => picker.ActionEditor.RequestListboxItems().Count == 2);
             Assert.Equal(new[] { "Editing", "Color" }, picker.ActionEditor.RequestListboxItems().Select(i => i.Name));
-            Assert.Contains("Color", File.ReadAllText(Path.Combine(session.Root, "data", "workspaces.json")));
+            var saved = Path.Combine(session.Root, "data", "workspaces.json");
+            Session.WaitFor(() => File.Exists(saved) && File.ReadAllText(saved).Contains("Color"));
 
             session.NextCommand();
             Assert.True(picker.Run(new ActionEditorActionParameters(new System.Collections.Generic.Dictionary<String, String> { ["Color"] = "Editing" })));
