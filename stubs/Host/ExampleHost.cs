@@ -110,7 +110,7 @@ namespace Zalbevan.Host
                     turned.Turn(new DeviceEncoderEvent(Int32.Parse(words[2]), fn));
                     return $"{turned.Name}: {turned.Image}";
                 case "shortcut":
-                    var action = Find(this.Plugin.KeyboardActions, name + rest, a => a.DisplayName.Replace(" ", ""));
+                    var action = Find(this.Plugin.KeyboardActions, (name + rest).Replace(" ", ""), a => a.DisplayName.Replace(" ", ""));
                     return $"{action.DisplayName}: {action.KeyboardShortcut}";
                 case "status":
                     return $"{this.Plugin.ClientApplication.GetDisplayName()}: {this.Plugin.ClientApplication.GetApplicationStatus()}";
