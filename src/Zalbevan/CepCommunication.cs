@@ -146,10 +146,10 @@ namespace Zalbevan
         /// <param name="socket">Initialized web socket session.</param>
         private void OnWebSocketInitialized(CepSocketSession socket)
         {
-            socket.MessageReceived += this.OnMessageReceived;
-            socket.Errored += this.OnClientError;
-            socket.Closed += this.OnDisconnected;
-            socket.Opened += this.OnConnected;
+            socket.MessageReceived += (sender, message) => this.OnMessageReceived?.Invoke(sender, message);
+            socket.Errored += (sender, exception) => this.OnClientError?.Invoke(sender, exception);
+            socket.Closed += (sender, args) => this.OnDisconnected?.Invoke(sender, args);
+            socket.Opened += (sender, args) => this.OnConnected?.Invoke(sender, args);
 
             this._webSocket = socket;
         }

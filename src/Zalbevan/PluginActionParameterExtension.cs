@@ -9,7 +9,7 @@ namespace Zalbevan
     public static class PluginActionParameterExtension
     {
         private static readonly String[] BlackList = LoadStringListFile("ZalbevanCT-Adobe-Premiere.Resources.BlackList.txt");
-        private static readonly String[] GroupBlackList = LoadStringListFile("ZalbevanCT-Adobe-Premiere.Resources.WhiteList.txt");
+        private static readonly String[] GroupBlackList = LoadStringListFile("ZalbevanCT-Adobe-Premiere.Resources.GroupBlackList.txt");
         private static readonly Dictionary<String, String> NameReplacementDictionary = LoadReplacementMap();
 
         public static PluginActionParameter ApplyBlacklistMap(this PluginActionParameter parameter)

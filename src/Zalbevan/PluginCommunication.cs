@@ -16,6 +16,9 @@ namespace Zalbevan
         private Boolean _isConnecting = false;
         private Int32 _requestId = 0;
         private readonly Byte[] _buffer;
+        private readonly Char[] _chars;
+        private readonly Decoder _decoder = Encoding.UTF8.GetDecoder();
+        private readonly StringBuilder _received = new StringBuilder();
         private Dictionary<Int32, String> _messages = new Dictionary<Int32, String>();
         private ManualResetEvent _gotMessage = new ManualResetEvent(true);
 
@@ -31,6 +34,7 @@ namespace Zalbevan
         public PluginCommunication()
         {
             this._buffer = new Byte[4096];
+            this._chars = new Char[Encoding.UTF8.GetMaxCharCount(this._buffer.Length)];
         }
 
         public void Init(String portFilePath)
@@ -90,6 +94,8 @@ namespace Zalbevan
                     IPEndPoint endpoint = new IPEndPoint(address: IPAddress.Loopback, port: port);
                     this._tcpClient.Connect(remoteEP: endpoint);
                     this._stream = this._tcpClient.GetStream();
+                    this._decoder.Reset();
+                    this._received.Clear();
 
                     this.BeginReceive();
 
@@ -143,61 +149,67 @@ namespace Zalbevan
 
         private void BeginReceive()
         {
-            this._stream.BeginRead(buffer: this._buffer, offset: 0, count: 0, callback: this.OnEndRead, state: null);
+            this._stream.BeginRead(buffer: this._buffer, offset: 0, count: this._buffer.Length, callback: this.OnEndRead, state: null);
         }
 
         private void OnEndRead(IAsyncResult ar)
         {
             try
             {
-                this._stream.EndRead(asyncResult: ar);
+                Int32 bytes = this._stream.EndRead(asyncResult: ar);
 
-                if (!this._stream.DataAvailable)
+                if (bytes == 0)
                 {
                     Tracer.Warning("Connection closed");
                     this.Disconnect();
                     return;
                 }
 
-                StringBuilder sb = new StringBuilder(capacity: this._buffer.Length);
+                StringBuilder sb = this._received;
                 int dataReadLength = 0;
 
-                while (this._stream.DataAvailable)
+                while (bytes > 0)
                 {
-                    Int32 bytes = this._stream.Read(buffer: this._buffer, offset: 0, count: this._buffer.Length);
                     dataReadLength += bytes;
 
                     Tracer.Trace($"Read {bytes} bytes from the stream");
 
-                    sb.Append(value: Encoding.UTF8.GetString(bytes: this._buffer, index: 0, count: bytes));
+                    sb.Append(value: this._chars, startIndex: 0, charCount: this._decoder.GetChars(bytes: this._buffer, byteIndex: 0, byteCount: bytes, chars: this._chars, charIndex: 0));
+                    bytes = this._stream.DataAvailable ? this._stream.Read(buffer: this._buffer, offset: 0, count: this._buffer.Length) : 0;
                 }
 
                 Tracer.Trace($"Total read bytes: {dataReadLength}.");
 
-                String message = sb.ToString(); 
-                String log = message.Substring(startIndex: 0, length: Math.Min(val1: 500, val2: message.Length));
-                Tracer.Trace("Read message page 1: " +  log + (log.Length < message.Length ? "... (truncated) " : "") + " "); 
-
-                // Parse response ID
-                Int32 indexEOH = message.IndexOf(value: '\0');
-                if (indexEOH > 0 && Int32.TryParse(s: message.Substring(startIndex: 0, length: indexEOH), result: out var messageId))
+                // Messages end with a line break: a read may hold part of one or several of them.
+                Int32 indexEOM;
+                while ((indexEOM = sb.ToString().IndexOf(value: '\n')) >= 0)
                 {
-                    if (messageId > 0)
+                    String message = sb.ToString(startIndex: 0, length: indexEOM + 1);
+                    sb.Remove(startIndex: 0, length: indexEOM + 1);
+                    String log = message.Substring(startIndex: 0, length: Math.Min(val1: 500, val2: message.Length));
+                    Tracer.Trace("Read message page 1: " +  log + (log.Length < message.Length ? "... (truncated) " : "") + " "); 
+
+                    // Parse response ID
+                    Int32 indexEOH = message.IndexOf(value: '\0');
+                    if (indexEOH > 0 && Int32.TryParse(s: message.Substring(startIndex: 0, length: indexEOH), result: out var messageId))
                     {
-                        lock (this._messages)
+                        if (messageId > 0)
                         {
-                            this._messages[messageId] = message.Substring(startIndex: indexEOH + 1);
+                            lock (this._messages)
+                            {
+                                this._messages[messageId] = message.Substring(startIndex: indexEOH + 1);
+                            }
+                            this._gotMessage.Set();
                         }
-                        this._gotMessage.Set();
+                        else
+                        {
+                            EventReceived?.Invoke(this, new MessageEventArgs(message.Substring(startIndex: indexEOH + 1)));
+                        }
                     }
                     else
                     {
-                        EventReceived?.Invoke(this, new MessageEventArgs(message.Substring(startIndex: indexEOH + 1)));
+                        Tracer.Warning("Message does not contain valid ID.");                                   
                     }
-                }
-                else
-                {
-                    Tracer.Warning("Message does not contain valid ID.");                                   
                 }
 
                 this.BeginReceive();
@@ -209,6 +221,7 @@ namespace Zalbevan
             catch (Exception ex)
             {
                 Tracer.Error("Error processing received message: {exception}", ex);
+                this.Disconnect();
             }
         }
 
@@ -300,6 +313,16 @@ namespace Zalbevan
         private void OnWriteEnded(IAsyncResult ar)
         {
             Int32 sendCount = (Int32)ar.AsyncState;
+
+            try
+            {
+                this._stream.EndWrite(asyncResult: ar);
+            }
+            catch (Exception ex)
+            {
+                Tracer.Error("Error sending message: {exception}", ex);
+                return;
+            }
 
             Tracer.Trace($"{sendCount} bytes sent.");
         }

@@ -24,6 +24,14 @@ namespace PluginTests
             session.Editor.FailingCommands.Add("SelectNextTrackCommand");
             command.Press(null);
             Assert.Equal("Error", command.States[command.CurrentStateIndex].Name);
+
+            // A handler that fails drops the link, and the next command connects again.
+            Directory.CreateDirectory(Path.Combine(session.Root, "data", "workspaces.json"));
+            session.Editor.SendEvent("Workspaces|Editing");
+            Session.WaitFor(() => !session.Editor.PluginConnected.IsSet);
+            session.Editor.FailingCommands.Clear();
+            command.Press(null);
+            Assert.Equal("Succeeded", command.States[command.CurrentStateIndex].Name);
         }
 
         [Fact]
@@ -50,10 +58,8 @@ namespace PluginTests
             using var session = new Session();
             var record = ExampleHost.Find(session.Host.Commands, "RecordCommand", c => c.Name);
 
-            session.Editor.SendEvent("TransportState|1|2|3|4|5|True|7|8|9|10");
-            // Frames are read as they arrive, so the next one is sent apart from this one.
-            System.Threading.Thread.Sleep(300);
-            session.Editor.SendEvent("TransportState|0|00:00:01:00|a|b|False|True|c|d|e|False|False");
+            // Both frames arrive in one write.
+            session.Editor.SendEvent("TransportState|1|2|3|4|5|False|7|8|9|10\r\n0\0TransportState|0|00:00:01:00|a|b|False|True|c|d|e|False|False");
             Session.WaitFor(() => record.CurrentStateIndex == 1);
         }
 
@@ -72,9 +78,11 @@ namespace PluginTests
             var picker = session.Host.ActionEditors.Single();
             Assert.Contains("Assembly", picker.ActionEditor.RequestListboxItems().Select(i => i.Name));
 
-            session.Editor.SendEvent("Workspaces|Editing|Color");
-            Session.WaitFor(() => picker.ActionEditor.RequestListboxItems().Count == 2);
-            Assert.Equal(new[] { "Editing", "Color" }, picker.ActionEditor.RequestListboxItems().Select(i => i.Name));
+            // A long name is read in several pieces, which split its characters.
+            var longName = new String('€', 3000);
+            session.Editor.SendEvent("Workspaces|Editing|Color|" + longName);
+            Session.WaitFor(() => picker.ActionEditor.RequestListboxItems().Count == 3);
+            Assert.Equal(new[] { "Editing", "Color", longName }, picker.ActionEditor.RequestListboxItems().Select(i => i.Name));
             var saved = Path.Combine(session.Root, "data", "workspaces.json");
             Session.WaitFor(() => File.Exists(saved) && File.ReadAllText(saved).Contains("Color"));
 

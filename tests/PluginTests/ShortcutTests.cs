@@ -15,7 +15,7 @@ namespace PluginTests
         {
             var profile = Directory.CreateDirectory(Path.Combine(config, "Adobe", "Premiere Pro", "24.0", preferencesFolder)).FullName;
             var preferences = Path.Combine(profile, "Preferences version 24.prefs");
-            File.WriteAllText(preferences, "<Prefs><WorkspacePreference><LastUsedWorkspace>Mine.kys</LastUsedWorkspace></WorkspacePreference></Prefs>");
+            File.WriteAllText(preferences, "<Prefs><WorkspacePreference><LastUsedWorkspace>Mine</LastUsedWorkspace></WorkspacePreference></Prefs>");
             Directory.CreateDirectory(Path.Combine(profile, "Adobe", "Premiere Pro"));
             // Key codes keep the key in their low byte: 0x01000041 is 'A', 0x4b is PageDown.
             File.WriteAllText(Path.Combine(profile, "Adobe", "Premiere Pro", "Mine.kys"),

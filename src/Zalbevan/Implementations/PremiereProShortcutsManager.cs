@@ -91,7 +91,7 @@ namespace Zalbevan.Implementations
                 var profileDirectory = PremiereProHelper.GetProfileDirectory();
                 if (!string.IsNullOrEmpty(profileDirectory))
                 {
-                    shortcutsFilePath = Path.Combine(profileDirectory, profileDir, prefProfileName);
+                    shortcutsFilePath = Path.Combine(profileDirectory, profileDir, prefProfileName + ".kys");
                     Tracer.Trace($"Shortcut file path: '{shortcutsFilePath}'");
                 }
 
@@ -102,7 +102,7 @@ namespace Zalbevan.Implementations
 
                     var dnxShortcutsDirectoryPath = Path.Combine(installPath, "PrefMapping", lang);
 
-                    shortcutsFilePath = Path.Combine(dnxShortcutsDirectoryPath, prefProfileName);
+                    shortcutsFilePath = Path.Combine(dnxShortcutsDirectoryPath, prefProfileName + ".kys");
 
                     Tracer.Trace($"Shortcut file path ClientApplication: '{shortcutsFilePath}'");
 
@@ -248,7 +248,7 @@ namespace Zalbevan.Implementations
             // On Mac, Ctrl is now a Command in Zalbevan config.
             if (Helpers.IsMacintosh())
             {
-                AddModifier("_ctrl", ModifierKey.Alt);
+                AddModifier("_alt", ModifierKey.Alt);
                 AddModifier("_cmd", ModifierKey.Control);
             }
 
