@@ -1,24 +1,24 @@
 using Zalbevan;
 
-internal class ResultCheckCommandOne : ResultStateCommand
+internal class CancelDialogCommand : ResultStateCommand
 {
-    public ResultCheckCommandOne()
+    public CancelDialogCommand()
         : base("CancelDialogCommand", "Cancels a dialog", "Cancels a dialog, if it's shown", "PlugInExtras")
     {
     }
 }
 
-internal class ResultCheckCommandTwo : ResultStateCommand
+internal class AcceptDialogCommand : ResultStateCommand
 {
-    public ResultCheckCommandTwo()
+    public AcceptDialogCommand()
         : base("AcceptDialogCommand", "Accept a dialog", "Accept a dialog, if it's shown", "PlugInExtras")
     {
     }
 }
 
-internal class ResultCheckCommandThree : ResultStateCommand
+internal class HandleDialogCommand : ResultStateCommand
 {
-    public ResultCheckCommandThree()
+    public HandleDialogCommand()
         : base("HandleDialogCommand", "Handle the dialog", "Press the default button on a dialog, if it's shown", "PlugInExtras")
     {
     }

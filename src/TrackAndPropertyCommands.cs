@@ -1,24 +1,24 @@
 using Zalbevan;
 
-internal class ResultCheckCommandFour : ResultStateCommand
+internal class SelectPreviousTrackCommand : ResultStateCommand
 {
-    public ResultCheckCommandFour()
+    public SelectPreviousTrackCommand()
         : base("SelectPreviousTrackCommand", "Go to the previous track", "Go to the previous video or audio track in the active sequence", "PlugInExtras")
     {
     }
 }
 
-internal class ResultCheckCommandFive : ResultStateCommand
+internal class SelectNextTrackCommand : ResultStateCommand
 {
-    public ResultCheckCommandFive()
+    public SelectNextTrackCommand()
         : base("SelectNextTrackCommand", "Go to the next track", "Go to the next video or audio track in the active sequence", "PlugInExtras")
     {
     }
 }
 
-internal class ResultCheckCommandSix : ResultStateCommand
+internal class LowerCurrentPropertyCommand : ResultStateCommand
 {
-    public ResultCheckCommandSix()
+    public LowerCurrentPropertyCommand()
         : base("LowerCurrentPropertyCommand", "Select the previous property", "Select and lower the value of a property in the effect controls panel", "PlugInExtras")
     {
     }
