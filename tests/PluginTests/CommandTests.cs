@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 using Xunit;
 using Zalbevan;
@@ -29,6 +30,8 @@ namespace PluginTests
             Directory.CreateDirectory(Path.Combine(session.Root, "data", "workspaces.json"));
             session.Editor.SendEvent("Workspaces|Editing");
             Session.WaitFor(() => !session.Editor.PluginConnected.IsSet);
+            var link = (PluginCommunication)typeof(PremiereProPlugin).GetField("_communication", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(session.Host.Plugin);
+            Session.WaitFor(() => !link.IsConnected);
             session.Editor.FailingCommands.Clear();
             command.Press(null);
             Assert.Equal("Succeeded", command.States[command.CurrentStateIndex].Name);
