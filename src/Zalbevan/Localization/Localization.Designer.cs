@@ -47,67 +47,67 @@ namespace Zalbevan.Localization {
             }
         }
         
-        internal static string LocalizedText1 {
+        internal static string CloseAndQuit {
             get {
                 return ResourceManager.GetString("CloseAndQuit", resourceCulture);
             }
         }
         
-        internal static string LocalizedText2 {
+        internal static string ReadGuide {
             get {
                 return ResourceManager.GetString("ReadGuide", resourceCulture);
             }
         }
         
-        internal static string LocalizedText3 {
+        internal static string SettingVersion {
             get {
                 return ResourceManager.GetString("SettingVersion", resourceCulture);
             }
         }
         
-        internal static string LocalizedText4 {
+        internal static string VirtualControlByte1 {
             get {
                 return ResourceManager.GetString("VirtualControlByte1", resourceCulture);
             }
         }
         
-        internal static string LocalizedText5 {
+        internal static string VirtualControlByte2 {
             get {
                 return ResourceManager.GetString("VirtualControlByte2", resourceCulture);
             }
         }
         
-        internal static string LocalizedText6 {
+        internal static string VirtualControlCapture1 {
             get {
                 return ResourceManager.GetString("VirtualControlCapture1", resourceCulture);
             }
         }
         
-        internal static string LocalizedText7 {
+        internal static string VirtualControlCapture2 {
             get {
                 return ResourceManager.GetString("VirtualControlCapture2", resourceCulture);
             }
         }
         
-        internal static string LocalizedText8 {
+        internal static string VirtualControlCapture3 {
             get {
                 return ResourceManager.GetString("VirtualControlCapture3", resourceCulture);
             }
         }
         
-        internal static string LocalizedText9 {
+        internal static string VirtualControlCapture4 {
             get {
                 return ResourceManager.GetString("VirtualControlCapture4", resourceCulture);
             }
         }
         
-        internal static string LocalizedText10 {
+        internal static string VirtualControlCapture5 {
             get {
                 return ResourceManager.GetString("VirtualControlCapture5", resourceCulture);
             }
         }
         
-        internal static string LocalizedText11 {
+        internal static string VirtualControlJapan {
             get {
                 return ResourceManager.GetString("VirtualControlJapan", resourceCulture);
             }
