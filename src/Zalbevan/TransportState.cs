@@ -78,21 +78,21 @@ namespace Zalbevan
 				throw new ArgumentException("Input is null or empty.");
 			}
 
-			String[] temp = input.Split('|', StringSplitOptions.RemoveEmptyEntries);
+			String[] fields = input.Split('|', StringSplitOptions.RemoveEmptyEntries);
 
-			if (temp.Length < 11)
+			if (fields.Length < 11)
 			{
-				throw new System.FormatException("Input does not contain enough elements.");
+				throw new FormatException("Input does not contain enough elements.");
 			}
 
 			return new TransportState()
 			{
-				OutTimeDisplayMode = int.Parse(temp[0]),
-				OutTimeDisplayString = temp[1],
-				Record = (temp[5] == "True" ? RecordState.Running : RecordState.Stopped),
-				Stop = (temp[4] == "True" ? StopState.Stopped : StopState.Playing),
-				Play = (temp[9] == "True" ? PlayState.Playing : PlayState.Paused),
-				Solo = (temp[10] == "True" ? SoloState.Enabled : SoloState.Disabled),
+				OutTimeDisplayMode = int.Parse(fields[0]),
+				OutTimeDisplayString = fields[1],
+				Record = (fields[5] == "True" ? RecordState.Running : RecordState.Stopped),
+				Stop = (fields[4] == "True" ? StopState.Stopped : StopState.Playing),
+				Play = (fields[9] == "True" ? PlayState.Playing : PlayState.Paused),
+				Solo = (fields[10] == "True" ? SoloState.Enabled : SoloState.Disabled),
 			};
 		}
 	}
