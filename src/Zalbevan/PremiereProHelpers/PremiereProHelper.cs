@@ -72,7 +72,7 @@ public static class PremiereProHelper
 					return;
 				}
 				// Among fallback matches the most recently written file wins.
-				SetPreferencesFilePath(Enumerable.Last(Enumerable.OrderBy(files, (FileInfo fi) => fi.LastWriteTime)).FullName);
+				SetPreferencesFilePath(files.OrderBy(fi => fi.LastWriteTime).Last().FullName);
 				return;
 			}
 			if (files.Length > 1)
@@ -92,18 +92,18 @@ public static class PremiereProHelper
 				}
 				// The captured appData path is resolved relative to the folder of the file being
 				// read, and searched for "Preferences version*" as the fallback branch does.
-				DirectoryInfo text = new DirectoryInfo(Path.Combine(fileInfo.DirectoryName, match.Groups[1].Value));
-				Tracer.Trace("Searching profile preferences folder: " + text.FullName + "\\");
-				FileInfo[] found = text.Exists ? text.GetFiles("Preferences version*", SearchOption.AllDirectories) : new FileInfo[0];
+				DirectoryInfo appDataDirectory = new DirectoryInfo(Path.Combine(fileInfo.DirectoryName, match.Groups[1].Value));
+				Tracer.Trace("Searching profile preferences folder: " + appDataDirectory.FullName + "\\");
+				FileInfo[] found = appDataDirectory.Exists ? appDataDirectory.GetFiles("Preferences version*", SearchOption.AllDirectories) : new FileInfo[0];
 				if (found.Length > 0)
 				{
 					// Each accepted file overwrites the previous result, so the last one in the
 					// list wins; within a folder the most recently written file wins.
-					SetPreferencesFilePath(Enumerable.Last(Enumerable.OrderBy(found, (FileInfo fi) => fi.LastWriteTime)).FullName);
+					SetPreferencesFilePath(found.OrderBy(fi => fi.LastWriteTime).Last().FullName);
 				}
 				else
 				{
-					Tracer.Warning("ERROR: Profile preferences folder does not exist: " + text + "\\");
+					Tracer.Warning("ERROR: Profile preferences folder does not exist: " + appDataDirectory + "\\");
 				}
 			}
 		}
