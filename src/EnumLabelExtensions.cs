@@ -6,6 +6,6 @@ internal static class EnumLabelExtensions
 	public static string GetLabel(this Enum value)
 	{
 		// Falls back to the enum member's name when it carries no LabelAttribute.
-		return EnumExtensions.GetCustomAttribute<LabelAttribute>(value)?.Label ?? value.ToString();
+		return value.GetCustomAttribute<LabelAttribute>()?.Label ?? value.ToString();
 	}
 }

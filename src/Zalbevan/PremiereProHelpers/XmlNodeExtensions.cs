@@ -20,7 +20,7 @@ public static class XmlNodeExtensions
 			return false;
 		}
 		// Case-insensitive "true" only; any other text, or a missing child, yields false.
-		return StringExtensions.EqualsNoCase(childText, "true");
+		return childText.EqualsNoCase("true");
 	}
 
 	public static uint GetChildUInt32(this XmlNode xmlNode, string childTagName)
