@@ -136,17 +136,17 @@ namespace Zalbevan.Implementations
                 {
                     foreach (XmlNode node in nodes)
                     {
-                        var t = node.Name;
-                        if (!t.StartsWith("c"))
+                        var groupName = node.Name;
+                        if (!groupName.StartsWith("c"))
                         {
-                            if (!t.EqualsNoCase("p"))
+                            if (!groupName.EqualsNoCase("p"))
                             {
-                                Tracer.Warning($"Unknown value {t}, not category (c) or commands (p)");
+                                Tracer.Warning($"Unknown value {groupName}, not category (c) or commands (p)");
                             }
 
                             continue;
                         }
-                        t = this.GetCleanedName(t.Substring(1));
+                        groupName = this.GetCleanedName(groupName.Substring(1));
 
                         var countElement = node.SelectSingleNode("_count");
                         if (!int.TryParse(countElement?.InnerText, out var count))
@@ -177,7 +177,7 @@ namespace Zalbevan.Implementations
                                                     actionId,
                                                     desc,
                                                     string.Empty,
-                                                    t,
+                                                    groupName,
                                                     false,
                                                     false,
                                                     keyCode,
