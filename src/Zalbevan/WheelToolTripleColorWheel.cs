@@ -104,16 +104,16 @@ public abstract partial class WheelToolTripleColorWheel : WheelTool
 				return;
 			}
 			// Upward swipe (negative DeltaY) moves to the next page.
-			int num = _pageIndex + ((deviceTouchEvent.DeltaY < 0) ? 1 : (-1));
-			if (num < 0)
+			int pageIndex = _pageIndex + ((deviceTouchEvent.DeltaY < 0) ? 1 : (-1));
+			if (pageIndex < 0)
 			{
-				num = 2;
+				pageIndex = 2;
 			}
-			if (num > 2)
+			if (pageIndex > 2)
 			{
-				num = 0;
+				pageIndex = 0;
 			}
-			SetPage(num);
+			SetPage(pageIndex);
 		}
 		else if (deviceTouchEvent.EventType == DeviceTouchEventType.DoubleTap)
 		{
