@@ -55,10 +55,9 @@ namespace Zalbevan
             }
         }
 
-        private static String[] LoadStringListFile(String filename)
+        private static String[] LoadStringListFile(String resourceName)
         {
             var assembly = Assembly.GetExecutingAssembly();
-            var resourceName = filename;
 
             using (var stream = assembly.GetManifestResourceStream(resourceName))
             using (var reader = new StreamReader(stream)) {
