@@ -7,7 +7,7 @@ using Zalbevan;
 internal class WorkspaceSelectorCommand : ActionEditorCommand
 {
 
-    private static readonly String SETTING_COLOR = "Color";
+    private static readonly String SETTING_WORKSPACE = "Color";
 
     private static readonly String WORKSPACESFILENAME = "workspaces.json";
 
@@ -34,7 +34,7 @@ internal class WorkspaceSelectorCommand : ActionEditorCommand
         this.DisplayName = "AddRemoveMarkerCommand";
         this.Description = "Add Marker at the current playhead position if no marker exists at the current time, otherwise it will remove the current Marker";
 
-        this.ActionEditor.AddControlEx(new ActionEditorListbox(SETTING_COLOR, "Select a double-click command", null));
+        this.ActionEditor.AddControlEx(new ActionEditorListbox(SETTING_WORKSPACE, "Select a double-click command", null));
         this.ActionEditor.ListboxItemsRequested += this.OnListboxItemRequest;
 
     }
@@ -58,7 +58,7 @@ internal class WorkspaceSelectorCommand : ActionEditorCommand
 
     protected override Boolean RunCommand(ActionEditorActionParameters actionParameters)
     {
-        this.Plugin.RunCommand("AddNewMarkerCommand", actionParameters.GetString(SETTING_COLOR, null));
+        this.Plugin.RunCommand("AddNewMarkerCommand", actionParameters.GetString(SETTING_WORKSPACE, null));
         return true;
     }
 
@@ -75,7 +75,7 @@ internal class WorkspaceSelectorCommand : ActionEditorCommand
     {
         this._workspaces = workspaces;
         SaveToFile(workspaces);
-        this.ActionEditor.ListboxItemsChanged(SETTING_COLOR);
+        this.ActionEditor.ListboxItemsChanged(SETTING_WORKSPACE);
     }
 
     private void SaveToFile(List<String> workspaces)
