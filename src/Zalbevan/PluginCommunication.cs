@@ -300,7 +300,7 @@ namespace Zalbevan
                 message += "\r\n";
 
                 send = Encoding.UTF8.GetBytes(message);
-                this._tcpClient.GetStream().BeginWrite(send, 0, send.Length, OnWriteEnded, (Int32)send.Length);
+                this._tcpClient.GetStream().BeginWrite(send, 0, send.Length, OnWriteEnded, send.Length);
             }
             catch (Exception ex)
             {
